@@ -1,0 +1,78 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.Events;
+
+
+public class FireArms : MonoBehaviour
+{
+	public int weaponId;
+
+	private ParticleSystem[] fxGos;
+	private Light lightFX;
+	private AudioSource soundFX;
+
+
+    // Use this for initialization
+    void Awake () 
+	{
+		fxGos = transform.GetComponentsInChildren<ParticleSystem>();         // Obtiene todos los efectos gráficos
+		lightFX = transform.GetComponentInChildren<Light>();				// Luz de los destellos
+		if(lightFX != null){
+			soundFX = lightFX.GetComponent<AudioSource>();				// Sonido de la luz
+		}
+	}
+
+    void OnEnable()
+    {   
+		
+        EventManager.OnWeaponSelected += ActivateObject;        // Escucha el evento y pasa el arma seleccionada  
+		EventManager.StartListening("FireArmFX", ActivateShotFX);
+	}
+
+	void OnDisable()
+    {
+        EventManager.OnWeaponSelected -= ActivateObject;	
+		EventManager.StopListening("FireArmFX", ActivateShotFX);
+    }
+
+    void ActivateObject(Weapon wp)
+    {
+        gameObject.SetActive(wp.weaponId == weaponId);
+    }
+
+    void ActivateShotFX()
+    {
+        if(fxGos == null){
+            return;
+        }
+
+        foreach(ParticleSystem fxGo in fxGos){      
+            fxGo.Play();
+        }
+        if(lightFX != null){
+            StartCoroutine(LightFlash());
+            StartCoroutine(PlaySoundFX());
+        }
+    }
+	    
+	IEnumerator LightFlash()
+	{		
+		bool active = true;
+		lightFX.enabled = true;
+		while(active)
+		{
+			yield return new WaitForSeconds(0.1f);
+			active = false;
+		}
+		lightFX.enabled = false;
+	}
+	IEnumerator PlaySoundFX()
+	{
+		soundFX.enabled = true;
+		while(soundFX.isPlaying)
+		{
+			yield return new WaitForEndOfFrame(); 
+		}
+		soundFX.enabled = false;
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class RelocateJoystick : MonoBehaviour, IPointerDownHandler
+{
+    public Camera worldCamera;
+	public Canvas gameCanvas;
+	public GameObject stick;
+	public GameObject stickParent;
+
+	private RectTransform canvasRect;
+	private RectTransform stickRect;
+
+    // Use this for initialization
+	void Start ()
+	{
+        // This is replaced on every press by the camera that received the event.
+        worldCamera = Camera.main;
+		canvasRect = gameCanvas.GetComponent<RectTransform>();
+		stickRect = stickParent.GetComponent<RectTransform>();
+	}
+
+	public virtual void OnPointerDown(PointerEventData opd)
+	{
+		Relocate(opd);
+	}
+
+	void Relocate(PointerEventData pod)
+    {
+        Vector2      pos = Vector2.zero;
+        Vector3      mousePos = Vector3.zero;
+        float        xOffset = 1f;
+        float        yOffset = 1f;
+
+		//Set the camera from which event was received...
+		worldCamera = pod.pressEventCamera;
+		// pressEventCamera is null for an overlay canvas, and then WorldToScreenPoint returns the
+		// point's x and y unchanged.
+		pos = RectTransformUtility.WorldToScreenPoint(worldCamera, pod.position);
+
+		// Each coordinate is multiplied by the canvas size on its axis. For example, (100, 50) on
+		// an 800x600 canvas gives (80000, 30000).
+		Vector2 touch2Canvas = new Vector2(pos.x * canvasRect.sizeDelta.x, pos.y * canvasRect.sizeDelta.y);
+
+		Debug.Log("CR joystick: " + canvasRect.sizeDelta.x);
+		Debug.Log("CR joystick: " + canvasRect.sizeDelta.y);
+		Debug.Log("SP joystick: " + pod.position.x);
+		Debug.Log("SP joystick: " + pod.position.y);
+
+		//Camera-Mode situate on the same place
+		stickRect.position = touch2Canvas;
+    }
+}
