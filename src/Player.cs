@@ -79,8 +79,8 @@ public class Player : MonoBehaviour
 		weaponActive = wp;
 		weaponCam.SetActive(true);
 		
-		// Every weapon type other than Pistol is treated as a rifle for the animator.
-		if(wp.wpType == Weapon.TypeOfWeapon.Pistol)
+		// Every weapon type other than Gun is treated as a rifle for the animator.
+		if(wp.wpType == Weapon.WeaponType.Gun)
 			playerAnim.SetBool("IsPistol", true);
 		else
 			playerAnim.SetBool("IsRifle", true);

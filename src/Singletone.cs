@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Implements the singleton class
-public class CSingleton<T> :MonoBehaviour where T: MonoBehaviour {
+public class Singletone<T> :MonoBehaviour where T: MonoBehaviour {
 	static T _instance;
   public static T instance {
 		get {
