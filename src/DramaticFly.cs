@@ -175,6 +175,8 @@ public class DramaticFly : MonoBehaviour
 
 			transform.rotation = scenarioStartPosition[indexToLoad].localRotation;
 
+			DramaticFlySetup();
+
 
 
 

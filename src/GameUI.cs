@@ -163,7 +163,7 @@ public class GameUI : MonoBehaviour
 
                 // This is the minimum number of seconds between shots, used by ShotEvent's rate
                 // limit.
-                shotRatio = 1 / currentWeaponData.shotsPerSecond;
+                shotRatio = 1f / currentWeaponData.shotsPerSecond;
 
                 StartCoroutine (WaitToStart());
         }

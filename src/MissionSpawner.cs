@@ -213,9 +213,9 @@ public class MissionSpawner : MonoBehaviour {
     int _reward = 0;
     int _curCoins = 0;
 
-    // Score keeps the higher value, time the lower one. A stored bestTime of 0 therefore stays 0.
+    // Score keeps the higher value, time the lower one; the first completion records its time.
     _bestScore = curMission.bestScore > GameUI.instance.score ? curMission.bestScore : GameUI.instance.score;
-    _bestTime = curMission.bestTime < TimerCountdown.instance.currentTime ? curMission.bestTime : TimerCountdown.instance.currentTime;
+    _bestTime = curMission.completed && curMission.bestTime < TimerCountdown.instance.currentTime ? curMission.bestTime : TimerCountdown.instance.currentTime;
     _reward = curMission.reward;
     _curCoins = PlayerPrefs.GetInt("PlayerCoins", 0);
 

@@ -53,12 +53,11 @@ public class MissionSpawnerPoint : MonoBehaviour {
   private IEnumerator<float> ActivateZombies()
   {
     int i = 0;
-    while (i < maxSimultaneous)
+    while (i < maxSimultaneous && i < moZombies.Count)
     {
-      // Every pass targets moZombies[0]. The list only shrinks in ZombieDies. Passes are 0.5 to 3
-      // s apart.
-      moZombies[0].gameObject.SetActive(true);
-      moZombies[0].enabled = true;
+      // Passes are 0.5 to 3 s apart.
+      moZombies[i].gameObject.SetActive(true);
+      moZombies[i].enabled = true;
       i++;
       yield return Timing.WaitForSeconds(Random.Range(0.5f,3.0f));
     }
@@ -70,11 +69,12 @@ public class MissionSpawnerPoint : MonoBehaviour {
     if(currentIndex != -1) //Exists on List
     {
       moZombies.RemoveAt(currentIndex);
-      if(moZombies.Count > 0)
+      // After a death, the next zombie not yet active is brought in.
+      Zombie next = moZombies.Find(z => !z.gameObject.activeInHierarchy);
+      if(next != null)
       {
-        // After a death, the new head of the list is activated.
-        moZombies[0].gameObject.SetActive(true);
-        moZombies[0].enabled = true;
+        next.gameObject.SetActive(true);
+        next.enabled = true;
       }
     }    
   }  

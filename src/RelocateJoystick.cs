@@ -38,9 +38,8 @@ public class RelocateJoystick : MonoBehaviour, IPointerDownHandler
 		// point's x and y unchanged.
 		pos = RectTransformUtility.WorldToScreenPoint(worldCamera, pod.position);
 
-		// Each coordinate is multiplied by the canvas size on its axis. For example, (100, 50) on
-		// an 800x600 canvas gives (80000, 30000).
-		Vector2 touch2Canvas = new Vector2(pos.x * canvasRect.sizeDelta.x, pos.y * canvasRect.sizeDelta.y);
+		// Each coordinate is scaled by the ratio of the canvas size to the screen size on its axis.
+		Vector2 touch2Canvas = new Vector2(pos.x * canvasRect.sizeDelta.x / Screen.width, pos.y * canvasRect.sizeDelta.y / Screen.height);
 
 		Debug.Log("CR joystick: " + canvasRect.sizeDelta.x);
 		Debug.Log("CR joystick: " + canvasRect.sizeDelta.y);

@@ -314,7 +314,7 @@ public class Zombie : ZombieBase
                     
                     score = headPoints + (headPoints * (int)zType);
                 }
-                else if (go.name != "Spine")
+                else if (go.name == "Spine")
                 {
                     impactz = 1;
 
