@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Shared by the tests: a clean engine for each test, the console captured (the stand-ins print
+// what they are asked), and the objects a scene holds, built as the editor would.
+public abstract class SceneTest : IDisposable {
+	readonly StringWriter log = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	protected SceneTest() {
+		Host.Reset();
+		Console.SetOut(log);
+	}
+
+	public void Dispose() {
+		Console.SetOut(console);
+		Host.Reset();
+	}
+
+	// Everything printed since the test began.
+	protected string Log { get { return log.ToString(); } }
+
+	// A new object holding T, under parent when given.
+	protected static T Make<T>(string name, GameObject parent = null) where T : Component {
+		var go = new GameObject(name);
+		if(parent != null) go.transform.SetParent(parent.transform);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+
+	protected static GameObject Make(string name, GameObject parent = null, bool active = true) {
+		var go = Make<Transform>(name, parent).gameObject;
+		go.SetActive(active);
+		return go;
+	}
+
+	// The ads objects of the game's first scene, free version: AdManager with its network objects
+	// (off until activar_publi switches them on) and AssetLoader, which starts the ads.
+	protected static AdManager Ads() {
+		var ads = Make<AdManager>("AdManager");
+		ads.Admob = Make("Admob", ads.gameObject, false);
+		ads.admobCS = ads.Admob.AddComponent<Admob_customScript>();
+		ads.StartApp = Make("StartApp", ads.gameObject, false);
+		ads.FacebookAds = Make("FacebookAds", ads.gameObject, false);
+		ads.facebookCS = ads.FacebookAds.AddComponent<FacebookAdsCustomScript>();
+		ads.AltivAds = Make("AltivAds", ads.gameObject, false);
+		var house = ads.altivadsCS = ads.AltivAds.AddComponent<PriledexAdsCustomScript>();
+		house.bannerObj = Make("Banner", ads.AltivAds, false);
+		house.banner = house.bannerObj.AddComponent<Image>();
+		house.interstitialObjPortrait = Make("Portrait", ads.AltivAds, false);
+		house.interstitialPortrait = house.interstitialObjPortrait.AddComponent<Image>();
+		house.interstitialObjLandscape = Make("Landscape", ads.AltivAds, false);
+		house.interstitialLandscape = house.interstitialObjLandscape.AddComponent<Image>();
+		ads.PlaytemObj = Make("Playtem", ads.gameObject, false);
+		Make<AssetLoader>("AssetLoader");
+		return ads;
+	}
+}
