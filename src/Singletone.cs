@@ -14,7 +14,7 @@ public class Singletone<T> :MonoBehaviour where T: MonoBehaviour {
 				}
 				_instance.gameObject.name = _instance.GetType().Name;
 
-				if(GameObject.Find("_Singletons")==null) {GameObject _singl=new GameObject("_Singletons");}
+				if(GameObject.Find("_Singletons")==null) {GameObject _singl=new GameObject("_Singletons"); DontDestroyOnLoad(_singl);}
         	_instance.gameObject.transform.parent = GameObject.Find ("_Singletons").transform;
 
 			}
