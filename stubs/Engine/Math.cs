@@ -154,12 +154,12 @@ namespace UnityEngine {
 	}
 
 	public struct LayerMask {
-#pragma warning disable 649
 		internal int value;
-#pragma warning restore 649
 		static readonly Dictionary<string, int> layers = new Dictionary<string, int> {
 			["Default"] = 0, ["TransparentFX"] = 1, ["Ignore Raycast"] = 2, ["Water"] = 4, ["UI"] = 5 };
 		public static implicit operator int(LayerMask m) => m.value;
+		// Host: the mask the inspector sets.
+		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		public static int NameToLayer(string name) {
 			if (!layers.TryGetValue(name, out int l)) layers[name] = l = Math.Max(7, MaxLayer()) + 1;
 			return l;
