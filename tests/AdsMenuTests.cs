@@ -45,23 +45,7 @@ public class AdsMenuTests : SceneTest {
 	static GameUI Hud() {
 		Make<EventManager>("EventManager");
 		Make<Player>("Player").weaponCam = Make("WeaponCam");
-		var go = Make("HUD", null, false);
-		var ui = go.AddComponent<GameUI>();
-		ui.gameCanvas = go.AddComponent<Canvas>();
-		ui.levelEndPanel = Make("LevelEnd");
-		ui.pauseMenu = Make("Pause");
-		ui.loadLevelPanel = Make("Loading");
-		ui.optionsPanel = Make("Options");
-		ui.weaponsSelectionPanel = Make("Weapons");
-		ui.fxPanels = new[] { Make("Fx0", null, false), Make("Fx1", null, false), Make("Fx2", null, false) };
-		ui.fireButton = Make<Button>("Fire");
-		ui.pointerImg = Make<Image>("Pointer");
-		ui.messages = Make<Text>("Messages");
-		ui.bulletsInfo = Make<Text>("Bullets");
-		ui.scoreLabel = Make<Text>("Score");
-		ui.lifeBar = Make<Slider>("Life");
-		ui.lifeBar.value = 1;
-		go.SetActive(true);
+		var ui = Hud(1);
 		Host.Step(0.02f);
 		return ui;
 	}

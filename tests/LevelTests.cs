@@ -19,14 +19,6 @@ public class LevelTests : SceneTest {
 	readonly Weapon wp = new Weapon { weaponId = 1, damage = 40, range = 50, bulletsPerLoad = 5, shotsPerSecond = 2 };
 	Collider body => player.GetComponent<Collider>();
 
-	static Image Fx(string name) {
-		var g = Make(name, null, false);
-		g.AddComponent<Image>().enabled = false;
-		g.AddComponent<BlinkingFX>().enabled = false;
-		g.SetActive(true);
-		return g.GetComponent<Image>();
-	}
-
 	static NavPoint Point(string name, GameObject parent) {
 		var g = Make(name, parent, false);
 		g.AddComponent<BoxCollider>();
@@ -59,28 +51,7 @@ public class LevelTests : SceneTest {
 
 	void Level(int limit = 1, params Zombie.ZombieType[] types) {
 		Make<EventManager>("EventManager");
-		var hud = Make("HUD", null, false);
-		ui = hud.AddComponent<GameUI>();
-		ui.gameCanvas = Make<Canvas>("Canvas");
-		ui.levelEndPanel = Make("LevelEnd");
-		ui.pauseMenu = Make("Pause");
-		ui.loadLevelPanel = Make("Loading");
-		ui.optionsPanel = Make("Options");
-		ui.weaponsSelectionPanel = Make("Weapons");
-		ui.fxPanels = new[] { Make("Fx0", null, false), Make("Fx1", null, false), Make("Fx2", null, false) };
-		ui.fireButton = Make<Button>("Fire");
-		ui.warningAlert = Fx("Warning");
-		ui.shotAlert = Fx("ShotAlert");
-		ui.shotBlood = Fx("Blood");
-		ui.pointerImg = Make<Image>("Pointer");
-		ui.messages = Make<Text>("Messages");
-		ui.bulletsInfo = Make<Text>("Bullets");
-		ui.scoreLabel = Make<Text>("Score");
-		ui.timeLabel = Make<Text>("Time");
-		ui.lifeBar = Make<Slider>("Life");
-		ui.lifeBar.value = 100;
-		ui.colorOnEnemy = Color.red;
-		hud.SetActive(true);
+		ui = Hud(100);
 		Make<Text>("Timer").gameObject.AddComponent<TimerCountdown>();
 		var jg = Make<Image>("Joystick").gameObject;
 		Make<Image>("Knob", jg);

@@ -56,4 +56,39 @@ public abstract class SceneTest : IDisposable {
 		Make<AssetLoader>("AssetLoader");
 		return ads;
 	}
+
+	// The level's HUD: GameUI with its panels, buttons, alerts, labels and life bar, switched on.
+	protected static GameUI Hud(float life) {
+		var go = Make("HUD", null, false);
+		var ui = go.AddComponent<GameUI>();
+		ui.gameCanvas = go.AddComponent<Canvas>();
+		ui.levelEndPanel = Make("LevelEnd");
+		ui.pauseMenu = Make("Pause");
+		ui.loadLevelPanel = Make("Loading");
+		ui.optionsPanel = Make("Options");
+		ui.weaponsSelectionPanel = Make("Weapons");
+		ui.fxPanels = new[] { Make("Fx0", null, false), Make("Fx1", null, false), Make("Fx2", null, false) };
+		ui.fireButton = Make<Button>("Fire");
+		ui.warningAlert = Fx("Warning");
+		ui.shotAlert = Fx("ShotAlert");
+		ui.shotBlood = Fx("Blood");
+		ui.pointerImg = Make<Image>("Pointer");
+		ui.messages = Make<Text>("Messages");
+		ui.bulletsInfo = Make<Text>("Bullets");
+		ui.scoreLabel = Make<Text>("Score");
+		ui.timeLabel = Make<Text>("Time");
+		ui.lifeBar = Make<Slider>("Life");
+		ui.lifeBar.value = life;
+		ui.colorOnEnemy = Color.red;
+		go.SetActive(true);
+		return ui;
+	}
+
+	static Image Fx(string name) {
+		var g = Make(name, null, false);
+		g.AddComponent<Image>().enabled = false;
+		g.AddComponent<BlinkingFX>().enabled = false;
+		g.SetActive(true);
+		return g.GetComponent<Image>();
+	}
 }
