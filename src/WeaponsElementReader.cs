@@ -96,6 +96,7 @@ public class WeaponsElementReader : MonoBehaviour
 
     public void AvailableWeapon ()
     {
+        playerCoins = PlayerPrefs.GetInt ("PlayerCoins" , 0);
         if (price > playerCoins)
         {
             return;
@@ -108,6 +109,7 @@ public class WeaponsElementReader : MonoBehaviour
     {
         // Por si acaso, que no creo que se puedan saltar el canvas
         // del boton de comprar, pero por si acaso se invoca en algún descuido.
+        playerCoins = PlayerPrefs.GetInt ("PlayerCoins" , 0);
         if (price > playerCoins)
         {
             return;

@@ -76,24 +76,30 @@ public class StoreMissionTests : SceneTest {
 	[Fact]
 	public void J7_StoreShowsWeaponsAndSellsAffordableOnes() {
 		Ads();
-		PlayerPrefs.SetInt("PlayerCoins", 1000);
-		var w = new[] { Gun(0), Gun(1, price: 1000), Gun(2, price: 5000) };
+		PlayerPrefs.SetInt("PlayerCoins", 1500);
+		var w = new[] { Gun(0), Gun(1, price: 1000), Gun(2, price: 1200) };
 		var r = w.Select(_ => Shelf()).ToArray();
 		var store = Add<StoreUI>("Store", s => s.menuButton.name = "BtnMenu");
 		Add<WeaponsManager>("WM", m => m.gameWeapons = w.ToList());
 		Host.Step(0.02f);
 		Assert.Equal(new[] { "W0", "W1", "W2" }, r.Select(x => x.weaponName.text));
-		Assert.Equal(new[] { "", "1000", "5000" }, r.Select(x => x.weaponPrice.text));
-		Assert.Equal(new[] { Color.white, Color.white, Color.red }, r.Select(x => x.weaponPrice.color));
+		Assert.Equal(new[] { "", "1000", "1200" }, r.Select(x => x.weaponPrice.text));
+		Assert.All(r, x => Assert.Equal(Color.white, x.weaponPrice.color));
 		Assert.Equal(new[] { true, false, false }, r.Select(x => x.adquiredPanel.activeInHierarchy));
 		Assert.Equal(5, r[0].precissionToggle.GetComponentsInChildren<Toggle>().Count(t => t.isOn));
-		Assert.Equal("1000", store.dineros.text);
+		Assert.Equal("1500", store.dineros.text);
 		r[1].AvailableWeapon();
 		r[1].AdquireWeapon();
 		Assert.True(r[1].agreePanel.activeInHierarchy && r[1].adquiredPanel.activeInHierarchy);
-		Assert.Equal(0, PlayerPrefs.GetInt("PlayerCoins"));
+		Assert.Equal(500, PlayerPrefs.GetInt("PlayerCoins"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Arma_1"));
-		Assert.Equal("0", store.dineros.text);
+		Assert.Equal("500", store.dineros.text);
+		// The second panel was handed 1500 too, but now 500 is all there is.
+		r[2].AvailableWeapon();
+		r[2].AdquireWeapon();
+		Assert.False(r[2].agreePanel.activeInHierarchy || r[2].adquiredPanel.activeInHierarchy);
+		Assert.Equal(500, PlayerPrefs.GetInt("PlayerCoins"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Arma_2"));
 		store.menuButton.onClick.Invoke();
 		Assert.True(store.loadingPanel.activeInHierarchy);
 		Host.Step(0.02f);
