@@ -68,5 +68,6 @@ public class MissionStageManager : MonoBehaviour {
   public void MissionEnd()
   {
     MissionUI.instance.ShowMissionEndPanel();
+    TimerCountdown.instance.CancelInvoke();
   }
 }

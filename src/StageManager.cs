@@ -123,6 +123,7 @@ public class StageManager : MonoBehaviour {
     GameUI.instance.gameObject.SetActive(false);
     endOfLevel.SetActive(true);
     isWeaponSelected = false;
+    TimerCountdown.instance.CancelInvoke();
   }
 /**
 * Metodos para actualizar la lista de zombies actualmente activos

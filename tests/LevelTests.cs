@@ -365,6 +365,17 @@ public class LevelTests : SceneTest {
 		Assert.Equal("TimeOut", Application.loadedLevelName);
 	}
 
+	[Fact]
+	public void CountdownStopsAtTheEndOfTheLevel() {
+		Level(1, Zombie.ZombieType.None);
+		Play();
+		z.gameObject.SendMessage("DeathComplete");
+		end.gameObject.SendMessage("OnTriggerEnter", body);
+		Host.Run(60);
+		Assert.True(stage.endOfLevel.activeInHierarchy);
+		Assert.NotEqual("TimeOut", Application.loadedLevelName);
+	}
+
 	[Theory]
 	[InlineData("Untagged", 2, 0, "Untagged", 1, 40)]
 	[InlineData("Respawn", 2, 2, "Untagged", 2, 40)]

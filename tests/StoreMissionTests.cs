@@ -204,6 +204,8 @@ public class StoreMissionTests : SceneTest {
 			dead.Add(live);
 			live.gameObject.SendMessage("DeathComplete");
 		}
+		int time = timer.currentTime;
+		Host.Run(5f);
 		Assert.StartsWith("Target", dead.Last().name);
 		Assert.Equal(2, dead.Count(z => z.name.StartsWith("Target")));
 		hud.score = 250;
@@ -214,8 +216,8 @@ public class StoreMissionTests : SceneTest {
 		Assert.Equal(coins + 500, PlayerPrefs.GetInt("PlayerCoins"));
 		Assert.True(m.completed && m.redeemed);
 		Assert.Equal(250, m.bestScore);
-		Assert.True(timer.currentTime > 0);
-		Assert.Equal(timer.currentTime, m.bestTime);
+		Assert.True(time > 0);
+		Assert.Equal(time, m.bestTime);
 		Host.Step(0.02f);
 		Assert.Equal("MissionPlay", Application.loadedLevelName);
 	}
