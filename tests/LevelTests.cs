@@ -342,10 +342,11 @@ public class LevelTests : SceneTest {
 		agent.steeringTarget = new Vector3(0, 0, 5);
 		agent.nextPosition = new Vector3(0.1f, 0.3f, 0);
 		Host.Step(0.02f);
+		walker.GetComponent<Animator>().rootPosition = new Vector3(0.5f, 2, 1);
 		walker.gameObject.SendMessage("OnAnimatorMove");
 		Assert.False(agent.updatePosition);
 		Near(new Vector3(0, 0, 6), look.lookAtTargetPosition);
-		Near(new Vector3(0, 0.3f, 0), walker.transform.position);
+		Near(new Vector3(0.5f, 0.3f, 1), walker.transform.position);
 	}
 
 	[Fact]

@@ -258,6 +258,7 @@ public class MenuTests : SceneTest {
 		(bug.mainCamToggle, bug.uiCamToggle, bug.introCamToggle, bug.weaponsCamToggle) = (Make<Toggle>("T0"), Make<Toggle>("T1"), Make<Toggle>("T2"), Make<Toggle>("T3"));
 		var set = Make<CollidersSetUp>("Building");
 		var wall = Make<Renderer>("Wall", set.gameObject);
+		wall.transform.localScale = new Vector3(35, 70, 7);
 		wall.gameObject.AddComponent<BoxCollider>().center = new Vector3(1, 1, 1);
 		var handle = Make("Handle", Make("Window", wall.gameObject));
 		set.ejecutar = true;
@@ -268,7 +269,8 @@ public class MenuTests : SceneTest {
 		Assert.Equal(4, PlayerPrefs.GetInt("LastScene"));
 		var box = wall.GetComponent<BoxCollider>();
 		Assert.Equal(Vector3.zero, box.center);
-		Assert.Equal(1 / 35f, box.size.y, 5);
+		Assert.Equal(2, box.size.y, 4);
+		Assert.Equal(0.2f, box.size.z, 4);
 		Assert.Null(handle.GetComponent<BoxCollider>());
 		prefs.executeCleanScenes = true;
 		Step();

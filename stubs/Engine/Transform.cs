@@ -16,7 +16,7 @@ namespace UnityEngine {
 
 		public Vector3 localPosition { get => lp; set => lp = value; }
 		public Quaternion localRotation { get => lr; set => lr = value; }
-		internal Vector3 localScale { get => ls; set => ls = value; }
+		public Vector3 localScale { get => ls; set => ls = value; }
 		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 
 		internal Vector3 TransformPoint(Vector3 v) {

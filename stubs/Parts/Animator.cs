@@ -17,7 +17,8 @@ namespace UnityEngine {
 
 		public AnimatorControllerParameter[] parameters =>
 			values.Keys.Select(id => new AnimatorControllerParameter(names.TryGetValue(id, out string n) ? n : id.ToString())).ToArray();
-		public Vector3 rootPosition => transform.position;
+		Vector3? root;
+		public Vector3 rootPosition { get => root ?? transform.position; set => root = value; }
 
 		public void SetTrigger(int id) { Set(id, true); }
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
