@@ -96,7 +96,9 @@ public class MainMenuButtonManager : MonoBehaviour
                 // "None" means the index matched no case. The loading panel is hidden and nothing
                 // loads.
                 if (string.Compare (loadScene, "None") != 0) {
-                        loadingPanel.SetActive (true);
+                        if (loadingPanel != null) {
+                                loadingPanel.SetActive (true);
+                        }
                         SceneManager.LoadScene (loadScene);
                         // LoadScene finishes on the next frame, so this still names the scene the
                         // button was pressed in. No interstitial is shown when leaving GameOver.
@@ -104,7 +106,7 @@ public class MainMenuButtonManager : MonoBehaviour
                                 Singletone<AdManager>.instance.mostrar_interstitial ();
                         }
                 }
-                else {
+                else if (loadingPanel != null) {
                         loadingPanel.SetActive (false);
                 }
         }

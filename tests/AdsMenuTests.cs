@@ -60,8 +60,9 @@ public class AdsMenuTests : SceneTest {
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Host.Step(0.02f);
 		Assert.Equal("MissionPlay", Application.loadedLevelName);
+		// A menu without a loading panel.
 		var next = Make<MainMenuButtonManager>("Menu");
-		next.loadingPanel = Make("Loading");
+		next.OnButtonPressed(10);
 		next.OnButtonPressed(3);
 		Assert.Equal(2, Count("[Analytics] ReportEvent InterstitialAds"));
 	}
