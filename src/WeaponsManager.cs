@@ -29,6 +29,7 @@ public class WeaponsManager : MonoBehaviour
 
     void Start ()
     {   
+        m_instance = this;
         playerCoins = PlayerPrefs.GetInt ("PlayerCoins" , 0);
 
         readersOnScreen = FindObjectsOfType <WeaponsElementReader > ().ToList ();
@@ -58,9 +59,8 @@ public class WeaponsManager : MonoBehaviour
             if ( wer.name != "Nombre")
             {
                 wer.SetUpPanel (gameWeapons [k] , playerCoins);
+                k ++;
             }
-
-            k ++;
 
         }
 
@@ -72,7 +72,7 @@ public class WeaponsManager : MonoBehaviour
     {
         foreach (WeaponsElementReader wer in readersOnScreen)
         {
-            if (wer.name != "Nombre")
+            if (wer.name != "Nombre" && wer.thisElement != null)
             {
                 wer.gameObject.SetActive (true);
             }

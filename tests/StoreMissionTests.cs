@@ -61,8 +61,8 @@ public class StoreMissionTests : SceneTest {
 		return Add<MissionSpawner>("Spawner", s => s.moSpawnPoints = pts);
 	}
 
-	static WeaponsElementReader Shelf() {
-		return Add<WeaponsElementReader>("Shelf", s => s.agreePanel = Make("Agree", s.gameObject, false));
+	static WeaponsElementReader Shelf(string name = "Shelf") {
+		return Add<WeaponsElementReader>(name, s => s.agreePanel = Make("Agree", s.gameObject, false));
 	}
 
 	LevelEndPanel Results(int scenario, int shots) {
@@ -78,11 +78,16 @@ public class StoreMissionTests : SceneTest {
 		Ads();
 		PlayerPrefs.SetInt("PlayerCoins", 1500);
 		var w = new[] { Gun(0), Gun(1, price: 1000), Gun(2, price: 1200) };
+		var header = Shelf("Nombre");
 		var r = w.Select(_ => Shelf()).ToArray();
+		var spare = Shelf();
 		var store = Add<StoreUI>("Store", s => s.menuButton.name = "BtnMenu");
-		Add<WeaponsManager>("WM", m => m.gameWeapons = w.ToList());
+		var wm = Add<WeaponsManager>("WM", m => m.gameWeapons = w.ToList());
 		Host.Step(0.02f);
+		Assert.Same(wm, WeaponsManager.Instance);
+		// The header takes no weapon; the panel left over stays hidden.
 		Assert.Equal(new[] { "W0", "W1", "W2" }, r.Select(x => x.weaponName.text));
+		Assert.False(spare.gameObject.activeInHierarchy);
 		Assert.Equal(new[] { "", "1000", "1200" }, r.Select(x => x.weaponPrice.text));
 		Assert.All(r, x => Assert.Equal(Color.white, x.weaponPrice.color));
 		Assert.Equal(new[] { true, false, false }, r.Select(x => x.adquiredPanel.activeInHierarchy));
