@@ -33,9 +33,9 @@ public class Multilenguaje : Singletone<Multilenguaje> {
 		
 		TextAsset asset = (TextAsset) Resources.Load("Diccionario");
 		string content = asset.ToString();
-		// One entry per line. Fields are split on '|': the id first, then one text per language.
-		// An empty line, such as after a final newline, makes Convert.ToInt32 throw.
-		string []palabras = content.Split('\n');
+		// One entry per line, empty lines (such as after a final newline) skipped. Fields are split
+		// on '|': the id first, then one text per language.
+		string []palabras = content.Split(new char[] {'\n'}, StringSplitOptions.RemoveEmptyEntries);
 		string []activo;
 		
 		foreach(string unaFrase in palabras)
