@@ -10,6 +10,8 @@ public class ShakeGO : MonoBehaviour
 	
 	private Transform miTransform;
 	private AudioSource goAS;
+	private Vector3 originalCamPos;
+	private bool shaking;
 
 	void Awake()
 	{
@@ -43,6 +45,8 @@ public class ShakeGO : MonoBehaviour
 			goAS.enabled = true;
 		}
 		
+		// A shake already running is restarted around the position saved before it.
+		StopCoroutine("Shake");
 		StartCoroutine("Shake");
 	}
 	
@@ -58,7 +62,9 @@ public class ShakeGO : MonoBehaviour
 	{
 		float elapsed = 0.0f;
 		
-		Vector3 originalCamPos = miTransform.localPosition;
+		if(!shaking)
+			originalCamPos = miTransform.localPosition;
+		shaking = true;
 		
 		while(elapsed < duration)
 		{
@@ -76,13 +82,13 @@ public class ShakeGO : MonoBehaviour
 			
 			x *= magnitude * damper;
 			
-			// x is replaced, not offset, so the original x is lost until the reset after the loop.
-			miTransform.localPosition = new Vector3(x, y, originalCamPos.z);
+			miTransform.localPosition = new Vector3(originalCamPos.x + x, y, originalCamPos.z);
 			
 			yield return null;
 		}
 		
 		miTransform.localPosition = originalCamPos;
+		shaking = false;
 		
 		// TemblorEnds is raised only in the MainMenu scene.
 		if(Application.loadedLevelName == "MainMenu")

@@ -111,11 +111,14 @@ public class MenuTests : SceneTest {
 		spine.gameObject.AddComponent<SpineAnimations>();
 		Host.Run(1.2f);
 		Assert.NotEqual(1, cam.transform.localPosition.x);
+		Assert.InRange(cam.transform.localPosition.x, 0.95f, 1.05f);
 		Assert.Equal(2, cam.transform.localPosition.y);
 		Assert.True(audio.enabled);
 		Assert.Equal("intro", spine.AnimationName);
 		Assert.Equal(0, spine.timeScale);
-		Host.Run(0.5f);
+		// Damage while it shakes shakes it again around the same place.
+		EventManager.TriggerEvent("DamageBegins");
+		Host.Run(0.6f);
 		Assert.Equal(new Vector3(1, 2, 3), cam.transform.localPosition);
 		Assert.False(audio.enabled);
 		Assert.Equal(1, spine.timeScale);
