@@ -147,10 +147,8 @@ public class AdManager : Singletone<AdManager> {
 		// VERSION defaults to 1 when nothing was saved. The shares and codes below default to 0 or
 		// an empty string, so no network has a share until settings arrive.
 		VERSION								= 	PlayerPrefs.GetInt(KEY_Version,1);
-		// GetInt without a default returns 0 for a key that was never saved, which replaces the
-		// Inspector value of 20. Until set_tiempo_interstitial stores a value, the gate in
-		// mostrar_interstitial never blocks.
-		interstitial_time 					= 	PlayerPrefs.GetInt(KEY_Tiempo_Interstitial);
+		// Until set_tiempo_interstitial stores a value, the Inspector value (20) is kept.
+		interstitial_time 					= 	PlayerPrefs.GetInt(KEY_Tiempo_Interstitial, interstitial_time);
 		Porcentaje_Admob_Banner 			= 	PlayerPrefs.GetInt(KEY_POR_ADMOB_BANNER);
 		Porcentaje_Admob_Interstitial			= 	PlayerPrefs.GetInt(KEY_POR_ADMOB_INTERSTITIAL);
 		Porcentaje_StartApp_Banner 			= 	PlayerPrefs.GetInt(KEY_POR_STARTAPP_BANNER);
@@ -373,6 +371,8 @@ public class AdManager : Singletone<AdManager> {
 	}
 
 	public void mostrar_video_endgame() {
+		//Si está en PRO no se mostrara ninguna publicidad
+		if(PRO_VERSION) return;
 		// Goes straight to Cascade, skipping the time gate and the counter of
 		// mostrar_interstitial, so a video is tried first on every call.
 		Cascade();

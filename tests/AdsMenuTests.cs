@@ -107,18 +107,32 @@ public class AdsMenuTests : SceneTest {
 		Assert.Contains("Game Over | PLAYER KILLED", Log);
 		Host.Run(2.1f);
 		Assert.Equal("GameOver", Application.loadedLevelName);
-		Application.platform = RuntimePlatform.Android;
 		Launch("0 0 0 0 0", a => a.set_unityAds_gameID("game"));
-		var go = Make("GameOver", null, false);
-		var g = go.AddComponent<GameOverManager>();
-		g.textContinue = Make("Text");
-		g.btnContinue = Make<Button>("Continue");
-		go.SetActive(true);
+		var g = GameOverOnPhone();
 		Host.Step(0.02f);
 		Assert.False(g.btnContinue.interactable || g.textContinue.activeInHierarchy);
 		Host.Run(2);
 		Assert.True(g.btnContinue.interactable && g.textContinue.activeInHierarchy);
 		Assert.Contains("[Advertisement] Show Finished", Log);
+	}
+
+	static GameOverManager GameOverOnPhone() {
+		Application.platform = RuntimePlatform.Android;
+		var go = Make("GameOver", null, false);
+		var g = go.AddComponent<GameOverManager>();
+		g.textContinue = Make("Text");
+		g.btnContinue = Make<Button>("Continue");
+		go.SetActive(true);
+		return g;
+	}
+
+	[Fact]
+	public void ProVersionGameOverAsksForNoVideo() {
+		Ads().PRO_VERSION = true;
+		var g = GameOverOnPhone();
+		Host.Run(2.1f);
+		Assert.True(g.btnContinue.interactable);
+		Assert.DoesNotContain("Cascada", Log);
 	}
 
 	[Fact]

@@ -36,9 +36,11 @@ public abstract class SceneTest : IDisposable {
 	}
 
 	// The ads objects of the game's first scene, free version: AdManager with its network objects
-	// (off until activar_publi switches them on) and AssetLoader, which starts the ads.
+	// (off until activar_publi switches them on) and AssetLoader, which starts the ads. Its
+	// inspector sets no wait between interstitials.
 	protected static AdManager Ads() {
 		var ads = Make<AdManager>("AdManager");
+		ads.interstitial_time = 0;
 		ads.Admob = Make("Admob", ads.gameObject, false);
 		ads.admobCS = ads.Admob.AddComponent<Admob_customScript>();
 		ads.StartApp = Make("StartApp", ads.gameObject, false);
