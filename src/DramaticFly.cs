@@ -173,7 +173,7 @@ public class DramaticFly : MonoBehaviour
 
 			transform.position = scenarioStartPosition[indexToLoad].position;
 
-			transform.rotation = scenarioStartPosition[indexToLoad].localRotation;
+			transform.rotation = scenarioStartPosition[indexToLoad].rotation;
 
 			DramaticFlySetup();
 

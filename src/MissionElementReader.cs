@@ -40,7 +40,8 @@ public class MissionElementReader : MonoBehaviour {
       Debug.LogWarning("Mission panel " + idElement + " not ButtonPlay set -> Disabled");
       return;
     }
-    thisMissionButton.onClick.AddListener( () => MissionSelectedEvent() );
+    thisMissionButton.onClick.RemoveListener( MissionSelectedEvent );
+    thisMissionButton.onClick.AddListener( MissionSelectedEvent );
   }
 
   public void SetIdMission(int _idE, Mission _mis)

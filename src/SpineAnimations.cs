@@ -9,12 +9,15 @@ public class SpineAnimations : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-    skeAnim = GetComponent<SkeletonAnimation>();
-    skeAnim.state.Event += HandleEvent;
     skeAnim.AnimationName = "intro";
     skeAnim.timeScale = 0;
-    EventManager.StartListening("TemblorEnds", StartAnimation);
   }
+// Suscribir a los eventos
+void OnEnable () {
+  skeAnim = GetComponent<SkeletonAnimation>();
+  skeAnim.state.Event += HandleEvent;
+  EventManager.StartListening("TemblorEnds", StartAnimation);
+}
 // Desuscribir de los eventos
 void OnDisable () {
   skeAnim.state.Event -= HandleEvent;
