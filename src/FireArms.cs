@@ -20,19 +20,24 @@ public class FireArms : MonoBehaviour
 		if(lightFX != null){
 			soundFX = lightFX.GetComponent<AudioSource>();				// Sonido de la luz
 		}
+        // Escucha el evento y pasa el arma seleccionada, aun estando desactivada
+        EventManager.OnWeaponSelected += ActivateObject;
 	}
 
     void OnEnable()
     {   
 		
-        EventManager.OnWeaponSelected += ActivateObject;        // Escucha el evento y pasa el arma seleccionada  
 		EventManager.StartListening("FireArmFX", ActivateShotFX);
 	}
 
 	void OnDisable()
     {
-        EventManager.OnWeaponSelected -= ActivateObject;	
 		EventManager.StopListening("FireArmFX", ActivateShotFX);
+    }
+
+	void OnDestroy()
+    {
+        EventManager.OnWeaponSelected -= ActivateObject;	
     }
 
     void ActivateObject(Weapon wp)

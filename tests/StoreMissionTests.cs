@@ -138,6 +138,9 @@ public class StoreMissionTests : SceneTest {
 		Assert.Equal(new[] { false, true, false }, r.Select(x => x.lockedPanel.activeInHierarchy));
 		r[2].WeaponSelected();
 		Assert.True(r[2].selectedPanel.activeInHierarchy);
+		// Another choice, then this one again, while the panel is still up.
+		r[0].WeaponSelected();
+		r[2].WeaponSelected();
 		Assert.Equal(new[] { false, false, true }, models.Select(m => m.gameObject.activeInHierarchy));
 		Host.Run(1.1f);
 		Assert.Same(w[2], ply.weaponActive);
