@@ -34,9 +34,8 @@ public class RelocateJoystick : MonoBehaviour, IPointerDownHandler
 
 		//Set the camera from which event was received...
 		worldCamera = pod.pressEventCamera;
-		// pressEventCamera is null for an overlay canvas, and then WorldToScreenPoint returns the
-		// point's x and y unchanged.
-		pos = RectTransformUtility.WorldToScreenPoint(worldCamera, pod.position);
+		// The press position is already a screen point.
+		pos = pod.position;
 
 		// Each coordinate is scaled by the ratio of the canvas size to the screen size on its axis.
 		Vector2 touch2Canvas = new Vector2(pos.x * canvasRect.sizeDelta.x / Screen.width, pos.y * canvasRect.sizeDelta.y / Screen.height);

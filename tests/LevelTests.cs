@@ -334,7 +334,7 @@ public class LevelTests : SceneTest {
 		reloc.gameCanvas = ui.gameCanvas;
 		reloc.stickParent = stick.gameObject;
 		Host.Step(0.02f);
-		reloc.OnPointerDown(new PointerEventData { position = new Vector2(100, 50) });
+		reloc.OnPointerDown(new PointerEventData { position = new Vector2(100, 50), pressEventCamera = cam });
 		Near(new Vector3(200, 100, 0), stick.transform.position);
 		var walker = Make<LocomotionSimpleAgent>("Walker");
 		var look = walker.gameObject.AddComponent<LookAt>();
