@@ -66,7 +66,7 @@ public class AutoRotation : MonoBehaviour
     void OnEnable()
     {        
         activateRotation = true;
-        Destroy(gameObject, 3f);
+        Destroy(gameObject, autoDestructSeconds);
         weaponAS.enabled = true;
 
         rndDamage = Random.Range(0, 100);
@@ -76,7 +76,7 @@ public class AutoRotation : MonoBehaviour
         }
         
 
-		if(initialEulerAngles.x != 0 && initialEulerAngles.y != 0 && initialEulerAngles.z != 0 ){
+		if(initialEulerAngles.x != 0 || initialEulerAngles.y != 0 || initialEulerAngles.z != 0 ){
 			Vector3 initEuler = tr.localRotation.eulerAngles;
 			initEuler = initialEulerAngles;
 			tr.localRotation = Quaternion.Euler(initEuler);

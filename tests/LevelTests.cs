@@ -228,7 +228,9 @@ public class LevelTests : SceneTest {
 		axe.AddComponent<Renderer>();
 		axe.AddComponent<AudioSource>();
 		axe.AddComponent<Rigidbody>().isKinematic = true;
-		axe.AddComponent<AutoRotation>().enabled = false;
+		var turn = axe.AddComponent<AutoRotation>();
+		turn.enabled = false;
+		turn.initialEulerAngles = new Vector3(0, 90, 0);
 		Play();
 		Assert.Contains("Parameter Move", Log);
 		Assert.True(anim.GetBool("Move"));
@@ -253,6 +255,7 @@ public class LevelTests : SceneTest {
 			zs[1].gameObject.SendMessage("ThrowEvent");
 			thrown = GameObject.Find("Axe(Clone)");
 		}
+		Assert.Equal(90, thrown.transform.localEulerAngles.y, 1);
 		var spin = thrown.transform.rotation;
 		Host.Step(0.02f);
 		Assert.NotEqual(spin, thrown.transform.rotation);
