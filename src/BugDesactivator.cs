@@ -46,5 +46,9 @@ public class BugDesactivator : MonoBehaviour
         {           
             cam.cullingMask |= 1 << LayerMask.NameToLayer("Zombies");
         }
+        else
+        {
+            cam.cullingMask &= ~(1 << LayerMask.NameToLayer("Zombies"));
+        }
     }
 }

@@ -330,7 +330,7 @@ public class GameUI : MonoBehaviour
 
                 isPlyBeingDamaged = true;
 
-                StartCoroutine (DamageIncreaser(damage));
+                StartCoroutine ("DamageIncreaser", damage);
 
         }
 

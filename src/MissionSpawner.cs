@@ -53,7 +53,7 @@ public class MissionSpawner : MonoBehaviour {
   void OnEnable()
   {
     EventManager.OnZombieDies += ZombieDefeated;
-    if(moSpawnPoints == null)
+    if(moSpawnPoints == null || moSpawnPoints.Length == 0)
     {
       Debug.LogError("No hay puntos de spawn");
       Application.Quit();
@@ -111,12 +111,12 @@ public class MissionSpawner : MonoBehaviour {
 
   void CheckIntegrity()
   {
-    // Application.Quit is ignored in the editor, and this method goes on to ZombiesSetup either
-    // way.
-    if(targetPrefab == null || targetRatio < 1 || mixWith == null)
+    // Application.Quit is ignored in the editor, so the setup stops here too.
+    if(targetPrefab == null || targetRatio < 1 || mixWith == null || mixWith.Length == 0)
     {   
       Debug.LogError("Error en la configuración de misión (" + curMission.name.ToString() + ")");
       Application.Quit();
+      return;
     }
 
     ZombiesSetup();
@@ -219,8 +219,9 @@ public class MissionSpawner : MonoBehaviour {
     _reward = curMission.reward;
     _curCoins = PlayerPrefs.GetInt("PlayerCoins", 0);
 
-    _curCoins += _reward;
-    // The reward is added to PlayerCoins on every call, whether or not redeemed was already set.
+    // A mission already redeemed pays no reward again.
+    if(!curMission.redeemed)
+      _curCoins += _reward;
     curMission.redeemed = true;
     curMission.completed = true;
     curMission.bestScore = _bestScore;

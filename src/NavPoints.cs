@@ -55,7 +55,7 @@ public Transform GetLast() {
 }
 // Return the current navigation point
 public Transform GetCurrent() {
-  if (currentPoint < 0) {
+  if (currentPoint < 0 || currentPoint >= navPoints.Count) {
     return null;
   }
   return navPoints[currentPoint];

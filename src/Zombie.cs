@@ -463,7 +463,7 @@ public class Zombie : ZombieBase
         }
         else if (zType == ZombieType.RunThrower)
         {
-            StartCoroutine (WalkThrowerAttackAnimation ());
+            StartCoroutine (RunThrowerAttackAnimation ());
         }
         else if (zType == ZombieType.Hitter)
         {

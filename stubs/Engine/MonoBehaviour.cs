@@ -9,6 +9,7 @@ namespace UnityEngine {
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
 		public Coroutine StartCoroutine(string methodName) => Begin(Host.Call(this, methodName) as IEnumerator, methodName);
+		public Coroutine StartCoroutine(string methodName, object value) => Begin(Host.Call(this, methodName, value) as IEnumerator, methodName);
 		public void StopCoroutine(string methodName) {
 			foreach (var c in Host.routines) if (c.owner == this && c.name == methodName) c.done = true;
 		}
