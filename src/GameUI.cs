@@ -63,8 +63,8 @@ public class GameUI : MonoBehaviour
         private bool isPlyBeingDamaged;
         private Weapon currentWeaponData;
         private float shotRatio;
-        private float cst;
-        private float lst;
+        private float currentShotTime;
+        private float lastShotTime;
 
         // Alert System
         private RectTransform canvasRect;
@@ -242,11 +242,12 @@ public class GameUI : MonoBehaviour
 
         public void ShotEvent () {
 
-                // Taps within shotRatio of the last real shot are ignored without using ammo. lst
-                // only advances when a bullet is fired, so empty clicks don't extend the cooldown.
-                cst = Time.timeSinceLevelLoad;
+                // Taps within shotRatio of the last real shot are ignored without using ammo.
+                // lastShotTime only advances when a bullet is fired, so empty clicks don't extend the
+                // cooldown.
+                currentShotTime = Time.timeSinceLevelLoad;
 
-                if (cst < lst + shotRatio) {
+                if (currentShotTime < lastShotTime + shotRatio) {
                         return;
                 }
 
@@ -260,7 +261,7 @@ public class GameUI : MonoBehaviour
                         bulletsInfo.text = currentBullets + "/" + totalBullets;
                         EventManager.TriggerEvent ("FireArmFX");
 
-                        lst = Time.timeSinceLevelLoad;
+                        lastShotTime = Time.timeSinceLevelLoad;
                 }
                 else
                 {
