@@ -292,7 +292,7 @@ public class Zombie : ZombieBase
     {
             #region Score
                 int score = 0;
-                int impactz = 0;
+                int impactZone = 0;
 
                 sndHitted.PlayOneShot ( sndShotReceived);
 
@@ -310,27 +310,27 @@ public class Zombie : ZombieBase
                 
                 if (go.name == ("Head"))
                 {
-                    impactz = 0;
+                    impactZone = 0;
                     
                     score = headPoints + (headPoints * (int)zType);
                 }
                 else if (go.name == "Spine")
                 {
-                    impactz = 1;
+                    impactZone = 1;
 
                     score = torsoPoints + (torsoPoints * (int)zType);
                 }
                 else
                 {
-                    impactz = 2;
+                    impactZone = 2;
 
                     score = legsPoints + (legsPoints * (int)zType);
                 }
 
         #endregion
 
-        DamageCalculation ( dist , impactz );
-        GameUI.instance.ImpactScore ( score , impactz );
+        DamageCalculation ( dist , impactZone );
+        GameUI.instance.ImpactScore ( score , impactZone );
 
     }
 
