@@ -124,12 +124,12 @@ public class MissionSpawner : MonoBehaviour {
 
   void ZombiesSetup()
   {
-    int _maxElements = 0;
+    int _startPoint = 0;
     int _randomIndex = 0;
     GameObject _go = null;
     int _totalNumber = 0;  
     GameObject _aux;
-    int _randomIndex2 = 0;   
+    int _randomPoint = 0;   
 
     // Filler count. targetNumber 4 and targetRatio 3 give 12 fillers, 16 zombies in all.
     _totalNumber = targetNumber * targetRatio;    
@@ -139,7 +139,7 @@ public class MissionSpawner : MonoBehaviour {
     {
       // Every instance is created at the first spawn point and disabled, so at least one spawn
       // point is required. The shuffle loop below places them.
-      _go = Instantiate(targetPrefab, moSpawnPoints[_maxElements].position, Quaternion.identity) as GameObject;
+      _go = Instantiate(targetPrefab, moSpawnPoints[_startPoint].position, Quaternion.identity) as GameObject;
       _go.SetActive(false);
       missionZmbs.Add(_go);
       // Targets are in both lists. Only targetZmbs decides when the mission ends.
@@ -150,7 +150,7 @@ public class MissionSpawner : MonoBehaviour {
     for(int j = 0; j < _totalNumber; j++)
     {
       _randomIndex = Random.Range(0, mixWith.Length);
-      _go = Instantiate(mixWith[_randomIndex], moSpawnPoints[_maxElements].position, Quaternion.identity) as GameObject;
+      _go = Instantiate(mixWith[_randomIndex], moSpawnPoints[_startPoint].position, Quaternion.identity) as GameObject;
       _go.SetActive(false);
       missionZmbs.Add(_go);
     }
@@ -167,10 +167,10 @@ public class MissionSpawner : MonoBehaviour {
       missionZmbs[_randomIndex] = _go;
       missionZmbs[k] = _aux;
 
-      _randomIndex2 = Random.Range(0,moSpawnPoints.Length);
+      _randomPoint = Random.Range(0,moSpawnPoints.Length);
       // MissionSpawnerPoint reads these children on MissionStart. A zero local position puts each
       // zombie on its point.
-      missionZmbs[k].transform.SetParent(moSpawnPoints[_randomIndex2]);
+      missionZmbs[k].transform.SetParent(moSpawnPoints[_randomPoint]);
       missionZmbs[k].transform.localPosition = Vector3.zero;
     }
   }
@@ -185,18 +185,18 @@ public class MissionSpawner : MonoBehaviour {
   void ZombieDefeated(Zombie zmb)
   {
     // A filler's death only shortens missionZmbs. Only the last target's death ends the mission.
-    int index1 = 0;
-    int index2 = 0;
-    index1 = missionZmbs.IndexOf(zmb.gameObject); //Find index of the element in the List
-    if(index1 != -1) 
+    int missionIndex = 0;
+    int targetIndex = 0;
+    missionIndex = missionZmbs.IndexOf(zmb.gameObject); //Find index of the element in the List
+    if(missionIndex != -1) 
     {
-      missionZmbs.RemoveAt(index1);
+      missionZmbs.RemoveAt(missionIndex);
     }
 
-    index2 = targetZmbs.IndexOf(zmb.gameObject); //Find index of the element in the List
-    if(index2 != -1) 
+    targetIndex = targetZmbs.IndexOf(zmb.gameObject); //Find index of the element in the List
+    if(targetIndex != -1) 
     {
-      targetZmbs.RemoveAt(index2);
+      targetZmbs.RemoveAt(targetIndex);
       if(targetZmbs.Count == 0)
       {
         MissionStageManager.instance.MissionEnd();
