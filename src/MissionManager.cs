@@ -83,22 +83,22 @@ public class MissionManager : MonoBehaviour {
       return;
     }
 
-    int auxI = -1;
-    foreach (MissionElementReader _m in readersOnScreen)
+    int pendingIndex = -1;
+    foreach (MissionElementReader _reader in readersOnScreen)
     {
       if(pendingMissions.Count == 0)
       {
-        _m.SetIdMission(-1, null);        
+        _reader.SetIdMission(-1, null);        
       }
       else
       {
         // The picked mission moves from pending to missionsOnScreen, so every slot gets a
         // different one. With 1 pending and 3 readers, the last two are disabled.
-        auxI = Random.Range(0, pendingMissions.Count);
-        _m.SetIdMission(auxI, pendingMissions[auxI]);
+        pendingIndex = Random.Range(0, pendingMissions.Count);
+        _reader.SetIdMission(pendingIndex, pendingMissions[pendingIndex]);
 
-        missionsOnScreen.Add(pendingMissions[auxI]);
-        pendingMissions.RemoveAt(auxI);
+        missionsOnScreen.Add(pendingMissions[pendingIndex]);
+        pendingMissions.RemoveAt(pendingIndex);
       }
     }
   }
@@ -122,19 +122,19 @@ public class MissionManager : MonoBehaviour {
   {
     // Returns -1 when nothing is pending. Otherwise it returns the index the mission had before
     // removal, which no longer points at it.
-    int auxI = -1;
+    int pendingIndex = -1;
     if(pendingMissions.Count > 0)
-      auxI = Random.Range(0, pendingMissions.Count);
-    if(auxI != -1)
+      pendingIndex = Random.Range(0, pendingMissions.Count);
+    if(pendingIndex != -1)
     {
-      missionsOnScreen.Add(pendingMissions[auxI]);
-      pendingMissions.RemoveAt(auxI);
+      missionsOnScreen.Add(pendingMissions[pendingIndex]);
+      pendingMissions.RemoveAt(pendingIndex);
     }
     else
     {
       Debug.Log("No hay misiones disponibles");
     }
-    return auxI;
+    return pendingIndex;
   }
 
   public void ShowMissionOnScreen(Mission element)
