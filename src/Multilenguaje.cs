@@ -36,19 +36,19 @@ public class Multilenguaje : Singletone<Multilenguaje> {
 		// One entry per line, empty lines (such as after a final newline) skipped. Fields are split
 		// on '|': the id first, then one text per language.
 		string []palabras = content.Split(new char[] {'\n'}, StringSplitOptions.RemoveEmptyEntries);
-		string []activo;
+		string []campos;
 		
 		foreach(string unaFrase in palabras)
 		{
-			activo = unaFrase.Split('|');
+			campos = unaFrase.Split('|');
 
-			List<string> tempU = new List<string>();
+			List<string> textos = new List<string>();
 
-			for(int i = 1; i < activo.Length; i++)
+			for(int i = 1; i < campos.Length; i++)
 			{
-				tempU.Add(activo[i]);
+				textos.Add(campos[i]);
 			}
-			diccionario.Add(new Palabra(Convert.ToInt32(activo[0]), tempU));
+			diccionario.Add(new Palabra(Convert.ToInt32(campos[0]), textos));
 		}
 		
 	}
