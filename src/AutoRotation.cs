@@ -77,9 +77,7 @@ public class AutoRotation : MonoBehaviour
         
 
 		if(initialEulerAngles.x != 0 || initialEulerAngles.y != 0 || initialEulerAngles.z != 0 ){
-			Vector3 initEuler = tr.localRotation.eulerAngles;
-			initEuler = initialEulerAngles;
-			tr.localRotation = Quaternion.Euler(initEuler);
+			tr.localRotation = Quaternion.Euler(initialEulerAngles);
 		}
     }
 
