@@ -29,7 +29,7 @@ public class LevelEndPanel : MonoBehaviour
                 if (totalShotsCount > 0) {
                         // For example, 15 hits from 20 shots gives 75.00 %. With no shots,
                         // accuracy stays at 0.
-                        totalAccuracy = (float)totalImpacts / (float)totalShotsCount * 100;
+                        totalAccuracy = (float)totalImpacts / totalShotsCount * 100;
                 }
 
                 totalShots.text = totalShotsCount.ToString ();
