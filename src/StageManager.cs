@@ -51,13 +51,13 @@ public class StageManager : MonoBehaviour {
   void OnEnable() {
     EventManager.StartListening("ActivatePlayerCamera", SpawnOnStart);
     EventManager.StartListening("EndOfLevel", EndOfLevel);
-    EventManager.OnZombieDies += new EventManager.ZombieDefeatedHandler(UpdateList);
+    EventManager.OnZombieDies += UpdateList;
   }
   // Unsuscribe from events
   void OnDisable () {
     EventManager.StopListening("ActivatePlayerCamera", SpawnOnStart);
     EventManager.StopListening("EndOfLevel", EndOfLevel);
-    EventManager.OnZombieDies -= new EventManager.ZombieDefeatedHandler(UpdateList);
+    EventManager.OnZombieDies -= UpdateList;
   }
 
   // Start works only when a new level begin
