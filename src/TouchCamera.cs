@@ -64,7 +64,7 @@ public class TouchCamera : MonoBehaviour
               tr.position += tr.TransformDirection((Vector3)((oldTouchPositions[0]
                       + oldTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
               tr.localRotation *= Quaternion.Euler(new Vector3(0, 0,
-                      Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1f, 1f)) / 0.0174532925f));
+                      Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1f, 1f)) / Mathf.Deg2Rad));
               GetComponent<Camera>().orthographicSize *= oldTouchDistance / newTouchDistance;
               tr.position -= tr.TransformDirection((Vector3)((newTouchPositions[0] + newTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
 

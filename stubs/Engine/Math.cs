@@ -129,7 +129,8 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
-		internal const float Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
+		public const float Deg2Rad = PI / 180;
+		internal const float Rad2Deg = 180 / PI;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 		public static float Min(float a, float b) => a < b ? a : b;
